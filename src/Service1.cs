@@ -1,0 +1,67 @@
+using System;
+using System.Web;
+using System.Web.Script.Serialization;
+
+namespace GethospitalDetails
+{
+    public class Service1 : IService1
+    {
+        /// <summary>
+        /// Logs the inbound request and the outbound call, fetches the party and maps it. Any
+        /// failure returns whatever result held at that moment, which is "" if the mapping was
+        /// never reached.
+        /// </summary>
+        public string dropreq(Request request)
+        {
+            // A missing partyCode throws here before any logging, and the caller gets "".
+            string id = request.partyCode.ToString();
+            string reqmsg = string.Empty;string res_string = string.Empty; string result = string.Empty;
+            // The party code is URL-escaped so codes with reserved characters stay a single query
+            // value.
+            string mainurl = "http://10.92.2.9:8053/BaNCSServicesHL/api/PartyServices/HealthParty/13.0/getParty?partyCode=" + Uri.EscapeDataString(id) + "";
+            APIRequest oaPIRequest = new APIRequest();
+            System.Collections.Hashtable htable = new System.Collections.Hashtable();
+            DAL dal = new DAL();
+            string resmsgforlog = string.Empty;
+            gethospitaldetail gethospitaldetail = new gethospitaldetail();
+            try
+            {
+                reqmsg = new JavaScriptSerializer().Serialize(request);
+                htable.Clear();
+                htable.Add("@RequestUri", HttpContext.Current.Request.Url.ToString());
+                htable.Add("@RequestMessage", reqmsg);
+                // Two log rows are written before the call: one for the inbound request and one
+                // for the core-system call. Their ids are used later to store each response. If
+                // the fetch or mapping throws, both rows keep no response.
+                int majorlogid = dal.execute_sprc_with_return("sp_TPA_InsertServiceLog", htable);
+                htable.Clear();
+                htable.Add("@RequestUri", mainurl.ToString());
+                htable.Add("@RequestMessage", "");
+                int minorlogid = dal.execute_sprc_with_return("sp_TPA_InsertServiceLog", htable);
+                oaPIRequest.callApi(mainurl, ref res_string);
+                // Strips every "200_" occurrence so the remaining text parses as JSON. This also
+                // removes that text wherever it appears inside values.
+                res_string = res_string.Replace("200_", "");
+                result = gethospitaldetail.getres(res_string);
+                htable.Clear();
+                htable.Add("@Id", majorlogid);
+                // The major log row stores the mapped profile. It stores "" when getres failed
+                // internally.
+                htable.Add("@ResMessage", result.ToString());
+                dal.execute_sprc("SP_UpdateLogs", htable);
+                htable.Clear();
+                htable.Add("@Id", minorlogid);
+                // The minor log row stores the raw core-system reply after the "200_" removal.
+                htable.Add("@ResMessage", res_string.ToString());
+                dal.execute_sprc("SP_UpdateLogs", htable);
+            }
+            catch (Exception ex)
+            {
+                string mss = ex.Message.ToString();
+            }
+
+
+            return result = result;
+        }
+    }
+}
