@@ -18,7 +18,7 @@ namespace GethospitalDetails
             string reqmsg = string.Empty;string res_string = string.Empty; string result = string.Empty;
             // The party code is URL-escaped so codes with reserved characters stay a single query
             // value.
-            string mainurl = "http://10.92.2.9:8053/BaNCSServicesHL/api/PartyServices/HealthParty/13.0/getParty?partyCode=" + Uri.EscapeDataString(id) + "";
+            string mainurl = System.Configuration.ConfigurationManager.AppSettings["GetPartyUrl"] + Uri.EscapeDataString(id) + "";
             APIRequest oaPIRequest = new APIRequest();
             System.Collections.Hashtable htable = new System.Collections.Hashtable();
             DAL dal = new DAL();
@@ -28,7 +28,7 @@ namespace GethospitalDetails
             {
                 reqmsg = new JavaScriptSerializer().Serialize(request);
                 htable.Clear();
-                htable.Add("@RequestUri", HttpContext.Current.Request.Url.ToString());
+                htable.Add("@RequestUri", System.ServiceModel.OperationContext.Current.IncomingMessageHeaders.To.ToString());
                 htable.Add("@RequestMessage", reqmsg);
                 // Two log rows are written before the call: one for the inbound request and one
                 // for the core-system call. Their ids are used later to store each response. If
