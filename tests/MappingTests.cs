@@ -8,16 +8,14 @@ namespace GethospitalDetails.Tests
     /// </summary>
     public class MappingTests
     {
-        const string Contacts = "[{\"cityCode\":\"PUNE\"}]";
-
         static string Row(string name, string value)
         {
             return "{\"attributes\":{\"attributeName\":\"" + name + "\",\"attributeValue\":\"" + value + "\"}}";
         }
 
-        static string Party(string contacts, params string[] rows)
+        static string Party(params string[] rows)
         {
-            return "{\"partyDetail\":{\"partyCode\":\"P1\",\"partyDetails\":[" + string.Join(",", rows) + "],\"contactDetails\":" + contacts + "}}";
+            return "{\"partyDetail\":{\"partyCode\":\"P1\",\"partyDetails\":[" + string.Join(",", rows) + "],\"contactDetails\":[{\"cityCode\":\"PUNE\"}]}}";
         }
 
         static Details Map(string reply)
@@ -28,7 +26,7 @@ namespace GethospitalDetails.Tests
         [Fact]
         public void AddressJoinDropsEmptyParts()
         {
-            Details details = Map(Party(Contacts,
+            Details details = Map(Party(
                 Row("Address Line 1", "12 Main Rd"), Row("Address Line 2", ""), Row("City1", "Pune"),
                 Row("Emirates/State", "MH"), Row("Zip Code Provider", "411001")));
 
@@ -41,13 +39,13 @@ namespace GethospitalDetails.Tests
         [InlineData("y", null)]
         public void NabhMapsOnlyYAndN(string value, string expected)
         {
-            Assert.Equal(expected, Map(Party(Contacts, Row("NABH", value))).Certified_Provider_Network_NABH);
+            Assert.Equal(expected, Map(Party(Row("NABH", value))).Certified_Provider_Network_NABH);
         }
 
         [Fact]
         public void EmptyCustomerRatingKeepsEarlierValue()
         {
-            Details details = Map(Party(Contacts, Row("Customer Rating Details", "4.5"), Row("Customer Rating Details", "")));
+            Details details = Map(Party(Row("Customer Rating Details", "4.5"), Row("Customer Rating Details", "")));
 
             Assert.Equal("4.5", details.Customer_Rating_Details);
         }
@@ -59,7 +57,7 @@ namespace GethospitalDetails.Tests
                 + "{\"setNo\":\"1\",\"attributes\":[{\"attributeName\":\"Number of Doctors\",\"attributeValue\":\"40\"},{\"attributeName\":\"Total number of ICU beds in the hospital\",\"attributeValue\":\"12\"}]},"
                 + "{\"setNo\":\"2\",\"attributes\":[{\"attributeName\":\"Number of Doctors\",\"attributeValue\":\"\"},{\"attributeName\":\"Total number of ICU beds in the hospital\",\"attributeValue\":\"\"}]}]}";
 
-            Details details = Map(Party(Contacts, sets));
+            Details details = Map(Party(sets));
 
             Assert.Equal("40", details.Number_of_Doctors);
             Assert.Equal("", details.Total_number_of_ICU_beds_in_the_hospital);
