@@ -8,12 +8,12 @@ namespace GethospitalDetails
     {
         /// <summary>
         /// Logs the inbound request and the outbound call, fetches the party and maps it. Any
-        /// failure returns whatever result held at that moment, which is "" if the mapping was
-        /// never reached.
+        /// failure stores its message as the inbound row's response and reaches the caller as a
+        /// fault.
         /// </summary>
         public string dropreq(Request request)
         {
-            // A missing partyCode throws here before any logging, and the caller gets "".
+            // A missing partyCode throws here before any logging, and the caller gets a fault.
             string id = request.partyCode.ToString();
             string reqmsg = string.Empty;string res_string = string.Empty; string result = string.Empty;
             // The party code is URL-escaped so codes with reserved characters stay a single query
@@ -24,6 +24,7 @@ namespace GethospitalDetails
             DAL dal = new DAL();
             string resmsgforlog = string.Empty;
             gethospitaldetail gethospitaldetail = new gethospitaldetail();
+            int majorlogid = 0;
             try
             {
                 reqmsg = new JavaScriptSerializer().Serialize(request);
@@ -32,8 +33,8 @@ namespace GethospitalDetails
                 htable.Add("@RequestMessage", reqmsg);
                 // Two log rows are written before the call: one for the inbound request and one
                 // for the core-system call. Their ids are used later to store each response. If
-                // the fetch or mapping throws, both rows keep no response.
-                int majorlogid = dal.execute_sprc_with_return("sp_TPA_InsertServiceLog", htable);
+                // the fetch or mapping throws, the minor row keeps no response.
+                majorlogid = dal.execute_sprc_with_return("sp_TPA_InsertServiceLog", htable);
                 htable.Clear();
                 htable.Add("@RequestUri", mainurl.ToString());
                 htable.Add("@RequestMessage", "");
@@ -45,8 +46,7 @@ namespace GethospitalDetails
                 result = gethospitaldetail.getres(res_string);
                 htable.Clear();
                 htable.Add("@Id", majorlogid);
-                // The major log row stores the mapped profile. It stores "" when getres failed
-                // internally.
+                // The major log row stores the mapped profile.
                 htable.Add("@ResMessage", result.ToString());
                 dal.execute_sprc("SP_UpdateLogs", htable);
                 htable.Clear();
@@ -58,6 +58,11 @@ namespace GethospitalDetails
             catch (Exception ex)
             {
                 string mss = ex.Message.ToString();
+                htable.Clear();
+                htable.Add("@Id", majorlogid);
+                htable.Add("@ResMessage", mss);
+                dal.execute_sprc("SP_UpdateLogs", htable);
+                throw;
             }
 
 

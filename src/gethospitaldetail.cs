@@ -13,9 +13,8 @@ namespace GethospitalDetails
     public class gethospitaldetail
     {
         /// <summary>
-        /// Returns the serialized Getparty_RES on success. Any exception inside the try yields an
-        /// empty string, because message is still empty at that point. A null res_parm or
-        /// partyDetail throws before the try is entered, so that exception reaches the caller.
+        /// Returns the serialized Getparty_RES on success. Any exception, such as a reply that is
+        /// not JSON or has no partyDetail, reaches the caller.
         /// </summary>
         public string getres(string res)
         {
@@ -58,17 +57,20 @@ namespace GethospitalDetails
                 int i = 0;
                 while (res_parm.partyDetail.partyDetails.Count > i)
                 {
-                    // Every row must carry a non-null attributes object. A row that only has
-                    // multiSetAttribute throws a NullReferenceException here, and the whole call
-                    // then returns "".
+                    // A row without an attributes object, or without its value, is left to the
+                    // second pass.
                     foreach (PartyDetails row in res_parm.partyDetail.partyDetails)
                     {
+                        if (row.attributes == null || row.attributes.attributeValue == null)
+                        {
+                            continue;
+                        }
                         // Attribute names are compared exactly and case-sensitively. When a name
-                        // repeats, the last matching row wins.
+                        // repeats, the last matching row with a value wins.
                         if (row.attributes.attributeName == "Provider Name")
                         {
-                            // Unlike Customer Rating Details, these fields take the value as is. A
-                            // null value with a matching name throws on ToString.
+                            // Unlike Customer Rating Details, these fields take the value as is,
+                            // even "".
                             details.Hospital_name = row.attributes.attributeValue.ToString();
                         }
                         if (row.attributes.attributeName == "Network Status")
@@ -177,8 +179,9 @@ namespace GethospitalDetails
                             }
                         }
 
-                        // Runs on every row, so the final value reflects all parts collected by
-                        // the last row. Empty parts are dropped so no doubled separators appear.
+                        // Runs on every row read here, so the final value reflects all parts
+                        // collected by the last row. Empty parts are dropped so no doubled
+                        // separators appear.
                         // Example: "12 Main Rd", "", "", "Pune", "", "MH", "411001" gives "12 Main
                         // Rd, Pune, MH, 411001".
                         string fulladdress = string.Join(", ", new List<string> { address1, address2, address3, city, district, emirates_state, pin }.Where(s => !string.IsNullOrEmpty(s)));
@@ -441,25 +444,28 @@ namespace GethospitalDetails
 
 
 
-                // Only the first contact entry is read. A null or empty contactDetails list throws
-                // here and the call returns "".
-                if (res_parm.partyDetail.contactDetails[0].pinCode != null)
+                // Only the first contact entry is read. A null or empty contactDetails list leaves
+                // these fields null.
+                if (res_parm.partyDetail.contactDetails != null && res_parm.partyDetail.contactDetails.Count > 0)
                 {
-                    details.HOSPITAL_PIN = res_parm.partyDetail.contactDetails[0].pinCode.ToString();
-                }
-                if (res_parm.partyDetail.contactDetails[0].cityCode != null)
-                {
-                    details.HOSPITAL_City = res_parm.partyDetail.contactDetails[0].cityCode.ToString();
-                }
-                if (res_parm.partyDetail.contactDetails[0].stateCode != null)
-                {
-                    details.HOSPITAL_State = res_parm.partyDetail.contactDetails[0].stateCode.ToString();
-                }
-                // mobileNumber is typed object, so ToString renders whatever JSON type was parsed,
-                // for example a number.
-                if (res_parm.partyDetail.contactDetails[0].mobileNumber != null)
-                {
-                    details.HOSPITAL_Mobile = res_parm.partyDetail.contactDetails[0].mobileNumber.ToString();
+                    if (res_parm.partyDetail.contactDetails[0].pinCode != null)
+                    {
+                        details.HOSPITAL_PIN = res_parm.partyDetail.contactDetails[0].pinCode.ToString();
+                    }
+                    if (res_parm.partyDetail.contactDetails[0].cityCode != null)
+                    {
+                        details.HOSPITAL_City = res_parm.partyDetail.contactDetails[0].cityCode.ToString();
+                    }
+                    if (res_parm.partyDetail.contactDetails[0].stateCode != null)
+                    {
+                        details.HOSPITAL_State = res_parm.partyDetail.contactDetails[0].stateCode.ToString();
+                    }
+                    // mobileNumber is typed object, so ToString renders whatever JSON type was
+                    // parsed, for example a number.
+                    if (res_parm.partyDetail.contactDetails[0].mobileNumber != null)
+                    {
+                        details.HOSPITAL_Mobile = res_parm.partyDetail.contactDetails[0].mobileNumber.ToString();
+                    }
                 }
 
                 // This is the only place the filled record is attached. Nothing is serialized from
@@ -473,9 +479,8 @@ namespace GethospitalDetails
             catch (Exception ex)
             {
                 string messsage = ex.Message.ToString();
+                throw;
             }
-
-            return message = message;
         }
 
     }

@@ -78,9 +78,14 @@ namespace GethospitalDetails.Tests
         }
 
         [Fact]
-        public void PostForPartyTheCoreSystemLacksReturnsEmpty()
+        public void PostForPartyTheCoreSystemLacksFailsAndLogsTheError()
         {
-            Assert.Equal("", Post("NO-SUCH-PARTY"));
+            int before = LastLogId();
+
+            WebException failure = Assert.Throws<WebException>(() => Post("NO-SUCH-PARTY"));
+
+            Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse)failure.Response).StatusCode);
+            Assert.Contains("404", LogRowsAfter(before)[0][2]);
         }
     }
 }

@@ -63,12 +63,17 @@ namespace GethospitalDetails.Tests
             Assert.Equal("", details.Total_number_of_ICU_beds_in_the_hospital);
         }
 
-        [Theory]
-        [InlineData("{\"partyDetail\":{\"partyCode\":\"P1\",\"partyDetails\":[{\"multiSetAttribute\":[]}],\"contactDetails\":[{\"cityCode\":\"PUNE\"}]}}")]
-        [InlineData("{\"partyDetail\":{\"partyCode\":\"P1\",\"partyDetails\":[{\"attributes\":{\"attributeName\":\"NABH\",\"attributeValue\":\"Y\"}}]}}")]
-        public void RowWithoutAttributesOrPartyWithoutContactsGivesEmpty(string reply)
+        [Fact]
+        public void RowWithoutAttributesOrWithNullValueLeavesTheOthersMapped()
         {
-            Assert.Equal("", new gethospitaldetail().getres(reply));
+            string setOnly = "{\"multiSetAttribute\":[{\"setNo\":\"1\",\"attributes\":[{\"attributeName\":\"Number of Doctors\",\"attributeValue\":\"40\"}]}]}";
+            string nullValue = "{\"attributes\":{\"attributeName\":\"Provider Name\",\"attributeValue\":null}}";
+
+            Details details = Map(Party(Row("NABH", "Y"), setOnly, nullValue));
+
+            Assert.Equal("Yes", details.Certified_Provider_Network_NABH);
+            Assert.Equal("40", details.Number_of_Doctors);
+            Assert.Null(details.Hospital_name);
         }
     }
 }
