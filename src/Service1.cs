@@ -18,11 +18,10 @@ namespace GethospitalDetails
             string reqmsg = string.Empty;string res_string = string.Empty; string result = string.Empty;
             // The party code is URL-escaped so codes with reserved characters stay a single query
             // value.
-            string mainurl = System.Configuration.ConfigurationManager.AppSettings["GetPartyUrl"] + Uri.EscapeDataString(id) + "";
-            APIRequest oaPIRequest = new APIRequest();
+            string mainurl = System.Configuration.ConfigurationManager.AppSettings["GetPartyUrl"] + Uri.EscapeDataString(id);
+            APIRequest apiRequest = new APIRequest();
             System.Collections.Hashtable htable = new System.Collections.Hashtable();
             DAL dal = new DAL();
-            string resmsgforlog = string.Empty;
             gethospitaldetail gethospitaldetail = new gethospitaldetail();
             int majorlogid = 0;
             try
@@ -36,10 +35,10 @@ namespace GethospitalDetails
                 // the fetch or mapping throws, the minor row keeps no response.
                 majorlogid = dal.execute_sprc_with_return("sp_TPA_InsertServiceLog", htable);
                 htable.Clear();
-                htable.Add("@RequestUri", mainurl.ToString());
+                htable.Add("@RequestUri", mainurl);
                 htable.Add("@RequestMessage", "");
                 int minorlogid = dal.execute_sprc_with_return("sp_TPA_InsertServiceLog", htable);
-                oaPIRequest.callApi(mainurl, ref res_string);
+                apiRequest.callApi(mainurl, ref res_string);
                 // Strips every "200_" occurrence so the remaining text parses as JSON. This also
                 // removes that text wherever it appears inside values.
                 res_string = res_string.Replace("200_", "");
@@ -47,26 +46,25 @@ namespace GethospitalDetails
                 htable.Clear();
                 htable.Add("@Id", majorlogid);
                 // The major log row stores the mapped profile.
-                htable.Add("@ResMessage", result.ToString());
+                htable.Add("@ResMessage", result);
                 dal.execute_sprc("SP_UpdateLogs", htable);
                 htable.Clear();
                 htable.Add("@Id", minorlogid);
                 // The minor log row stores the raw core-system reply after the "200_" removal.
-                htable.Add("@ResMessage", res_string.ToString());
+                htable.Add("@ResMessage", res_string);
                 dal.execute_sprc("SP_UpdateLogs", htable);
             }
             catch (Exception ex)
             {
-                string mss = ex.Message.ToString();
                 htable.Clear();
                 htable.Add("@Id", majorlogid);
-                htable.Add("@ResMessage", mss);
+                htable.Add("@ResMessage", ex.Message);
                 dal.execute_sprc("SP_UpdateLogs", htable);
                 throw;
             }
 
 
-            return result = result;
+            return result;
         }
     }
 }
