@@ -28,7 +28,6 @@ namespace GethospitalDetails
             // JavaScriptSerializer matches JSON keys to property names ignoring case, so
             // "partyDetail" and "partyDetails" bind to the camel-case properties below.
             Response1 res_parm = new JavaScriptSerializer().Deserialize<Response1>(res);
-            string message = string.Empty;
             // The address parts are gathered across rows and joined once all of them are known, so
             // they are kept outside the Details record until then.
             string address1 = string.Empty;
@@ -471,14 +470,12 @@ namespace GethospitalDetails
                 // This is the only place the filled record is attached. Nothing is serialized from
                 // a partial run, because an exception jumps past this point.
                 getparty_RES.Details = details;
-                message = new JavaScriptSerializer().Serialize(getparty_RES);
-                return message;
+                return new JavaScriptSerializer().Serialize(getparty_RES);
               
             }
 
-            catch (Exception ex)
+            catch (Exception)
             {
-                string messsage = ex.Message.ToString();
                 throw;
             }
         }
