@@ -129,7 +129,7 @@ namespace GethospitalDetails
     /// Root of the getParty JSON. Only partyDetail is read, and response is deserialized but
     /// ignored.
     /// </summary>
-    public class Response1
+    public class GetPartyResponse
     {
         public PartyDetail partyDetail { get; set; }
         public Response response { get; set; }

@@ -27,7 +27,7 @@ namespace GethospitalDetails
             Details details = new Details();
             // JavaScriptSerializer matches JSON keys to property names ignoring case, so
             // "partyDetail" and "partyDetails" bind to the camel-case properties below.
-            Response1 res_parm = new JavaScriptSerializer().Deserialize<Response1>(res);
+            GetPartyResponse res_parm = new JavaScriptSerializer().Deserialize<GetPartyResponse>(res);
             // The address parts are gathered across rows and joined once all of them are known, so
             // they are kept outside the Details record until then.
             string address1 = string.Empty;
